@@ -39,7 +39,15 @@ namespace BradeVel.BaseClasses.EditDriver
 				m_api[strKey] = ctrl.Text;
 				return;
 			}
-			ctrl.Text = m_api[strKey].ToString();
+			NumericUpDown upDown = ctrl as NumericUpDown;
+			if (upDown != null)
+			{
+				upDown.Value = decimal.Parse(m_api[strKey].ToString());
+			}
+			else
+			{
+				ctrl.Text = m_api[strKey].ToString();
+			}
 			if (m_IsSummary)
 			{
 				AddSummary(strKey, ctrl.Text);
