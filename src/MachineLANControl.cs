@@ -330,10 +330,9 @@ namespace BradeVel.Drivers.KEY_KETH
 				m_api[string.Format("[node],{0}", "CustomCnt")] = "001";
 
 				// IPアドレスを取得し、変換処理を行う
-				string strIPAddress = m_api[string.Format("[node],{0}", "IPAddress")].ToString();
-				// The values are read back by key before conversion, so they are whatever is
-				// stored under these keys at this point.
-				string strPortNo = m_api[string.Format("[node],{0}", "PortNo")].ToString();
+				string strIPAddress = m_api[string.Format("[node],{0}", "ipaddress")].ToString();
+				// The values are read back under the keys that the DDX lines above just wrote.
+				string strPortNo = m_api[string.Format("[node],{0}", "portno")].ToString();
 				IPConverter(ref strIPAddress, true);
 				PortConverter(ref strPortNo, true);
 
