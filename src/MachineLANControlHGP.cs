@@ -528,6 +528,7 @@ namespace BradeVel.Drivers.KEY_KETH
             tabStyle.GridColumnStyles.Clear();
 			tabStyle.AllowSorting = false;
             tabStyle.GridColumnStyles.AddRange(dataGridCols);
+            dataGridDesSet.TableStyles.Clear();
             dataGridDesSet.TableStyles.Add(tabStyle);
 
             dataGridDesSet.DataSource = table;
@@ -605,6 +606,7 @@ namespace BradeVel.Drivers.KEY_KETH
             tabStyle.GridColumnStyles.Clear();
             tabStyle.AllowSorting = false;
             tabStyle.GridColumnStyles.AddRange(dataGridCols);
+            dataGridDesSet.TableStyles.Clear();
             dataGridDesSet.TableStyles.Add(tabStyle);
 
             dataGridDesSet.DataSource = table;
@@ -1367,7 +1369,11 @@ namespace BradeVel.Drivers.KEY_KETH
             {
                 #region ID - IP, PortNo
                 DataRow newRow = table.NewRow();
+                // Mono's DataGrid fails on the first row of a list that allows no new rows, so
+                // the row is added unbound.
+                dataGridDesSet.DataSource = null;
                 table.Rows.Add(newRow);
+                dataGridDesSet.DataSource = table;
 
                 dataGridDesSet[0, 0] = m_Item.sIPAddress;
                 dataGridDesSet[0, 1] = m_Item.uiPortNo.ToString();
@@ -1620,6 +1626,12 @@ namespace BradeVel.Drivers.KEY_KETH
                     int selectrow = (int)dataGridDesSet.CurrentCell.RowNumber;
 
                     DataGrid.HitTestInfo hittest = dataGridDesSet.HitTest(e.X, e.Y);
+                    if (e.Button == MouseButtons.Right)
+                    {// Mono's DataGrid clears the selection on a right click too: select the rows again after it
+                        ArrayList selected = new ArrayList();
+                        for (int i = 0; i < GetRowCount(); i++) if (dataGridDesSet.IsSelected(i)) selected.Add(i);
+                        BeginInvoke(new MethodInvoker(delegate { foreach (int i in selected) dataGridDesSet.Select(i); }));
+                    }
                     if (hittest.Type == DataGrid.HitTestType.Cell)
                     {
                         if (e.Button == MouseButtons.Left)

@@ -33,8 +33,8 @@ sealed class Editor : IDisposable
 		Panel = (DriverControl)Driver.NewGUI(1, group);
 		form.ClientSize = Panel.Size;
 		form.Controls.Add(Panel);
+		form.Load += delegate { Panel.DoDataExchange(false); };
 		form.Show();
-		Panel.DoDataExchange(false);
 		return this;
 	}
 
