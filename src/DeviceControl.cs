@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -17,8 +15,6 @@ namespace BradeVel.Drivers.KEY_KETH
 		private System.Windows.Forms.TextBox tbAddress;
 		private System.Resources.ResourceManager rm;
 
-		private System.ComponentModel.Container components = null;
-
 		public DeviceControl()
 		{
 			rm = new System.Resources.ResourceManager(
@@ -26,21 +22,6 @@ namespace BradeVel.Drivers.KEY_KETH
 						Assembly.GetExecutingAssembly());
 
 			InitializeComponent();
-		}
-
-		/// <summary> 
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Component Designer generated code

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -18,8 +17,6 @@ namespace BradeVel.Drivers.KEY_KETH
 		private System.Windows.Forms.Button bnDefault;
 		private System.Resources.ResourceManager rm;
 
-		private System.ComponentModel.Container components = null;
-
 		public PortLANControl()
 		{
 			rm = new System.Resources.ResourceManager(
@@ -36,21 +33,6 @@ namespace BradeVel.Drivers.KEY_KETH
 
 			// 初期パラメータ登録用ボタンの場所を固定する
 			bnDefault.Location = new Point(this.Size.Width-bnDefault.Size.Width, this.Size.Height-bnDefault.Size.Height);
-		}
-
-		/// <summary> 
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		#region Component Designer generated code

@@ -8,14 +8,8 @@ using Xunit;
 
 public class CsvTests
 {
-	const string Hgp = "SelectedPlatform=32";
-	const string List = "[node],ListReg=1";
-
-	static string[][] Rows(Editor editor)
-	{
-		DataTable table = (DataTable)editor.Find<DataGrid>("dataGridDesSet").DataSource;
-		return table.Rows.Cast<DataRow>().Select(row => row.ItemArray.Select(cell => cell.ToString()).ToArray()).ToArray();
-	}
+	const string Hgp = Editor.Hgp;
+	const string List = Editor.List;
 
 	static void ClickLink(Editor editor, string name)
 	{
@@ -39,7 +33,7 @@ public class CsvTests
 		using (Modal modal = new Modal(file))
 		{
 			ClickLink(editor, "linkImport");
-			Assert.Equal(new[] { new[] { "5", "192.168.000.001", "9000" }, new[] { "6", "010.000.000.002", "1024" } }, Rows(editor));
+			Assert.Equal(new[] { new[] { "5", "192.168.000.001", "9000" }, new[] { "6", "010.000.000.002", "1024" } }, editor.Rows());
 			editor.Panel.DoDataExchange(true);
 			Assert.Equal("1", editor.Node("ListReg"));
 		}
@@ -52,13 +46,13 @@ public class CsvTests
 		using (Editor editor = new Editor(Hgp, List, "[node],CustomCnt=02", "[node],C0=01,C0A80001,2135,0A,0A000002,0400").Open("guimachinelan"))
 		using (Modal modal = new Modal(file, file))
 		{
-			string[][] rows = Rows(editor);
+			string[][] rows = editor.Rows();
 			ClickLink(editor, "linkExport");
 			Assert.Equal(new[] { "id,IP Address,Port No.", "1,192.168.000.001,8501", "10,010.000.000.002,1024" },
 						 File.ReadAllLines(file, Encoding.GetEncoding(932)));
 			editor.Find<DataGrid>("dataGridDesSet")[0, 0] = "2";
 			ClickLink(editor, "linkImport");
-			Assert.Equal(rows, Rows(editor));
+			Assert.Equal(rows, editor.Rows());
 		}
 		File.Delete(file);
 	}
@@ -93,7 +87,7 @@ public class CsvTests
 		};
 		using (Editor editor = new Editor(Hgp, List).Open("guimachinelan"))
 		{
-			string[][] rows = Rows(editor);
+			string[][] rows = editor.Rows();
 			foreach (string file in files)
 			{
 				using (Modal modal = new Modal(file, "OK"))
@@ -101,7 +95,7 @@ public class CsvTests
 					ClickLink(editor, "linkImport");
 					Assert.Equal("The file could not be imported.", modal.Messages.Last());
 				}
-				Assert.Equal(rows, Rows(editor));
+				Assert.Equal(rows, editor.Rows());
 			}
 		}
 	}

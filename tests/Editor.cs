@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,6 +15,9 @@ using Xunit;
 /// <summary>Plays the editor as the example host does: opens driver 1's store, shows a panel in a window and loads it.</summary>
 sealed class Editor : IDisposable
 {
+	public const string Hgp = "SelectedPlatform=32";
+	public const string List = "[node],ListReg=1";
+
 	public readonly BradeVel.Drivers.KEY_KETH.DriverProperty Driver = new BradeVel.Drivers.KEY_KETH.DriverProperty();
 	public readonly RstFile Store;
 	public readonly string FileName = Path.GetTempFileName();
@@ -41,6 +45,13 @@ sealed class Editor : IDisposable
 	public T Find<T>(string name) where T : Control
 	{
 		return (T)Panel.Controls.Find(name, true)[0];
+	}
+
+	/// <summary>The rows of the Handy GP panel's destination grid, as shown.</summary>
+	public string[][] Rows()
+	{
+		DataTable table = (DataTable)Find<DataGrid>("dataGridDesSet").DataSource;
+		return table.Rows.Cast<DataRow>().Select(row => row.ItemArray.Select(cell => cell.ToString()).ToArray()).ToArray();
 	}
 
 	public string Node(string key)

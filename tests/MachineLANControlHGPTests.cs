@@ -7,8 +7,8 @@ using Xunit;
 
 public class MachineLANControlHGPTests
 {
-	const string Hgp = "SelectedPlatform=32";
-	const string List = "[node],ListReg=1";
+	const string Hgp = Editor.Hgp;
+	const string List = Editor.List;
 
 	static DataGrid Grid(Editor editor)
 	{
@@ -22,7 +22,7 @@ public class MachineLANControlHGPTests
 
 	static string[] Row(Editor editor, int row)
 	{
-		return Table(editor).Rows[row].ItemArray.Select(cell => cell.ToString()).ToArray();
+		return editor.Rows()[row];
 	}
 
 	static void Fill(Editor editor, int rows)
@@ -241,7 +241,7 @@ public class MachineLANControlHGPTests
 			Application.DoEvents();
 			Assert.NotNull(grid.ContextMenu);
 			grid.ContextMenu.MenuItems[0].PerformClick();
-			Assert.Equal(new[] { "0", "3" }, Table(editor).Rows.Cast<DataRow>().Select(row => row[0].ToString()));
+			Assert.Equal(new[] { "0", "3" }, editor.Rows().Select(row => row[0]));
 		}
 	}
 

@@ -27,6 +27,12 @@ namespace BradeVel.BaseClasses.EditDriver
 
 		public string Group { get; set; }
 
+		/// <summary>The title of the window that shows the panel, for its message boxes.</summary>
+		private string Title
+		{
+			get { return FindForm() == null ? "" : FindForm().Text; }
+		}
+
 		public virtual uint DoDataExchange(bool bSave)
 		{
 			return 0;
@@ -120,7 +126,7 @@ namespace BradeVel.BaseClasses.EditDriver
 
 		public uint SetDefaultValue(bool bConfirm)
 		{
-			return SetDefaultValue(bConfirm, FindForm() == null ? "" : FindForm().Text);
+			return SetDefaultValue(bConfirm, Title);
 		}
 
 		/// <summary>Asks first when bConfirm is set; Cancel gives 0xFFFFFFFF and changes nothing.</summary>
@@ -146,7 +152,7 @@ namespace BradeVel.BaseClasses.EditDriver
 		protected void ShowRangeError(string strRange)
 		{
 			MessageBox.Show(this, string.Format(m_rmString.GetString("RangeError"), strRange),
-							FindForm() == null ? "" : FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+							Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 	}
 }
