@@ -1629,8 +1629,20 @@ namespace BradeVel.Drivers.KEY_KETH
                     if (e.Button == MouseButtons.Right)
                     {// Mono's DataGrid clears the selection on a right click too: select the rows again after it
                         ArrayList selected = new ArrayList();
-                        for (int i = 0; i < GetRowCount(); i++) if (dataGridDesSet.IsSelected(i)) selected.Add(i);
-                        BeginInvoke(new MethodInvoker(delegate { foreach (int i in selected) dataGridDesSet.Select(i); }));
+                        for (int i = 0; i < GetRowCount(); i++)
+                        {
+                            if (dataGridDesSet.IsSelected(i))
+                            {
+                                selected.Add(i);
+                            }
+                        }
+                        BeginInvoke(new MethodInvoker(delegate
+                        {
+                            foreach (int i in selected)
+                            {
+                                dataGridDesSet.Select(i);
+                            }
+                        }));
                     }
                     if (hittest.Type == DataGrid.HitTestType.Cell)
                     {
@@ -1851,7 +1863,9 @@ namespace BradeVel.Drivers.KEY_KETH
                         {// 自己挿入でないとき
                             // Except when the clipboard row is appended onto itself, the table is
                             // copied and rebound. The ColumnChanging check is added again because
-                            // the copy does not carry the handler.
+                            // the copy does not carry the handler. Under Mono, cells set through the
+                            // grid are only proposed until the rows are accepted.
+                            table.AcceptChanges();
                             DataTable tableConv = table.Copy();
                             tableConv.ColumnChanging += new DataColumnChangeEventHandler(DataGrid_ColumnChanging);
                             dataGridDesSet.DataSource = tableConv;
@@ -1904,6 +1918,14 @@ namespace BradeVel.Drivers.KEY_KETH
                     }
                     else if (keyData == Keys.Tab)
                     {
+                        // Mono's DataGrid carries a value into the next row when Tab moves there;
+                        // setting the next cell, as a click does, does not.
+                        int next = dataGridDesSet.CurrentCell.RowNumber * 3 + dataGridDesSet.CurrentCell.ColumnNumber + 1;
+                        if (dataGridDesSet.ContainsFocus && next < GetRowCount() * 3)
+                        {
+                            dataGridDesSet.CurrentCell = new DataGridCell(next / 3, next % 3);
+                            return true;
+                        }
                         if (dataGridDesSet.Focused)
                         {
                             if (GetRowCount() == 0)

@@ -9,6 +9,7 @@ public class MachineLANControlHGPTests
 {
 	const string Hgp = Editor.Hgp;
 	const string List = Editor.List;
+	const string ThreeRows = "[node],C0=00,C0A8010A,1388,01,C0A8010B,1389,02,C0A8010C,138A";
 
 	static DataGrid Grid(Editor editor)
 	{
@@ -211,20 +212,36 @@ public class MachineLANControlHGPTests
 	}
 
 	[Fact]
-	public void CopiedRowsArePastedBeforeTheSelectedRow()
+	public void CopiedRowsArePastedBeforeTheSelectedRowAndTheLoadedRowsKeepTheirValues()
 	{
-		using (Editor editor = new Editor(Hgp, List).Open("guimachinelan"))
+		using (Editor editor = new Editor(Hgp, List, "[node],CustomCnt=03", ThreeRows).Open("guimachinelan"))
 		{
-			Fill(editor, 3);
+			string[][] rows = editor.Rows();
 			DataGrid grid = Grid(editor);
-			grid.Select(2);
-			Assert.True(Key(editor, Keys.Control | Keys.C));
-			grid.UnSelect(2);
 			grid.Select(0);
+			Assert.True(Key(editor, Keys.Control | Keys.C));
+			grid.UnSelect(0);
+			grid.Select(2);
 			Assert.True(Key(editor, Keys.Control | Keys.V));
-			Assert.Equal(4, Table(editor).Rows.Count);
-			Assert.Equal(new[] { "2", "010.000.000.002", "8501" }, Row(editor, 0));
-			Assert.Equal("0", Row(editor, 1)[0]);
+			Assert.Equal(new[] { rows[0], rows[1], rows[0], rows[2] }, editor.Rows());
+		}
+	}
+
+	[Fact]
+	public void TabMovesCellByCellThroughALoadedListAndChangesNoValue()
+	{
+		using (Editor editor = new Editor(Hgp, List, "[node],CustomCnt=03", ThreeRows).Open("guimachinelan"))
+		{
+			string[][] rows = editor.Rows();
+			DataGrid grid = Grid(editor);
+			grid.Focus();
+			grid.CurrentCell = new DataGridCell(0, 1);
+			for (int cell = 2; cell <= 7; cell++)
+			{
+				Assert.True(Key(editor, Keys.Tab));
+				Assert.Equal(new DataGridCell(cell / 3, cell % 3), grid.CurrentCell);
+			}
+			Assert.Equal(rows, editor.Rows());
 		}
 	}
 
