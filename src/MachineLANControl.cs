@@ -333,8 +333,11 @@ namespace BradeVel.Drivers.KEY_KETH
 				string strIPAddress = m_api[string.Format("[node],{0}", "ipaddress")].ToString();
 				// The values are read back under the keys that the DDX lines above just wrote.
 				string strPortNo = m_api[string.Format("[node],{0}", "portno")].ToString();
-				IPConverter(ref strIPAddress, true);
-				PortConverter(ref strPortNo, true);
+				// A blank octet or port does not convert, and the save is refused.
+				if(!IPConverter(ref strIPAddress, true) || !PortConverter(ref strPortNo, true))
+				{
+					return 0xFFFFFFFF;
+				}
 
 				// データ形式：ID＋","＋IPアドレス＋","＋ポート番号
 				string strData = "00," + strIPAddress + "," + strPortNo;
