@@ -515,6 +515,8 @@ namespace BradeVel.Drivers.KEY_KETH
             {
                 SizeF headerSize = g.MeasureString(dataGridCols[i].HeaderText, font);
             }
+            font.Dispose();
+            g.Dispose();
 			#endregion
 
             dataGridCols[0].Width = 47;
@@ -593,6 +595,8 @@ namespace BradeVel.Drivers.KEY_KETH
             {
                 SizeF headerSize = g.MeasureString(dataGridCols[i].HeaderText, font);
             }
+            font.Dispose();
+            g.Dispose();
             #endregion
 
             dataGridCols[0].Width = 125;
@@ -973,9 +977,8 @@ namespace BradeVel.Drivers.KEY_KETH
             }
             catch
             {
-                // Any parsing exception still reports success, so a broken load or save never
-                // blocks the caller.
-                return true;
+                // A parsing exception reports failure, so a broken save is refused.
+                return false;
             }
         }
 
@@ -1044,7 +1047,8 @@ namespace BradeVel.Drivers.KEY_KETH
                     {
                         ListItem nul;
                         nul.uiID = 0;
-                        nul.uiPortNo = uint.Parse(m_api[String.Format("[node],{0}", "PortNo")].ToString());
+                        // A port that does not parse stays 0, which fails validation below.
+                        uint.TryParse(m_api[String.Format("[node],{0}", "PortNo")].ToString(), out nul.uiPortNo);
                         nul.sIPAddress = m_api[String.Format("[node],{0}", "IPAddress")].ToString();
                         if (CheckValidateSetting(nul))
                         {
@@ -1068,7 +1072,7 @@ namespace BradeVel.Drivers.KEY_KETH
             }
             catch
             {
-                return true;
+                return false;
             }
         }
 
