@@ -32,7 +32,7 @@ namespace BradeVel.Drivers.KEY_KETH
         private ArrayList m_uiID = new ArrayList();
         private ArrayList m_clipboard = new ArrayList();
         private bool bFirstLoad_Enable;
-        private bool bFirstLoad_Diable;
+        private bool bFirstLoad_Disable;
         private bool bVScroll; // VScrollバーの表示状態
         private ListItem m_Item;
         private System.Resources.ResourceManager rm;
@@ -413,7 +413,7 @@ namespace BradeVel.Drivers.KEY_KETH
         #region DoDataExchange
         public override uint DoDataExchange(bool bSave)
         {
-            IinitDataGridTitleHeader();
+            InitDataGridTitleHeader();
 
             DDX_Combo(bSave, "cbSeries", 
                       String.Format("[node],{0}", "model"), 
@@ -447,7 +447,7 @@ namespace BradeVel.Drivers.KEY_KETH
             if (!bSave)
             {
                 bFirstLoad_Enable = false;
-                bFirstLoad_Diable = false;
+                bFirstLoad_Disable = false;
             }
 
             bool bValidate = SetDataGrid(bSave); 
@@ -463,7 +463,7 @@ namespace BradeVel.Drivers.KEY_KETH
             return 0;
         }
 
-        private void IinitDataGridTitleHeader()
+        private void InitDataGridTitleHeader()
         {
             colID = rm.GetString("ID");
             colIPAddress = rm.GetString("IPAddr");
@@ -827,15 +827,15 @@ namespace BradeVel.Drivers.KEY_KETH
                     if (!bFirstLoad_Enable)
                     {
                         // ID-IP,Port指定 - ID数
-                        uint strListNum = 0;
-                        strListNum = uint.Parse(m_api[String.Format("[node],{0}", "CustomCnt")].ToString());
+                        uint uiListNum = 0;
+                        uiListNum = uint.Parse(m_api[String.Format("[node],{0}", "CustomCnt")].ToString());
 
                         // No more than 64 entries are read, even if CustomCnt claims more.
-                        if (strListNum > 64)
+                        if (uiListNum > 64)
                         {
-                            strListNum = 64;
+                            uiListNum = 64;
                         }
-                        if (strListNum == 0)
+                        if (uiListNum == 0)
                         {
                             Set_m_ListView();
                         }
@@ -845,7 +845,7 @@ namespace BradeVel.Drivers.KEY_KETH
 
                             m_ListView.Clear();
 
-                            for (uint i = 0; i < strListNum; i++)
+                            for (uint i = 0; i < uiListNum; i++)
                             {
                                 if (i % 16 == 0)
                                 {
@@ -1043,16 +1043,16 @@ namespace BradeVel.Drivers.KEY_KETH
                 {
                     // On the first load, a stored IP/port that fails validation is replaced by the
                     // default item.
-                    if (!bFirstLoad_Diable)
+                    if (!bFirstLoad_Disable)
                     {
-                        ListItem nul;
-                        nul.uiID = 0;
+                        ListItem Item;
+                        Item.uiID = 0;
                         // A port that does not parse stays 0, which fails validation below.
-                        uint.TryParse(m_api[String.Format("[node],{0}", "PortNo")].ToString(), out nul.uiPortNo);
-                        nul.sIPAddress = m_api[String.Format("[node],{0}", "IPAddress")].ToString();
-                        if (CheckValidateSetting(nul))
+                        uint.TryParse(m_api[String.Format("[node],{0}", "PortNo")].ToString(), out Item.uiPortNo);
+                        Item.sIPAddress = m_api[String.Format("[node],{0}", "IPAddress")].ToString();
+                        if (CheckValidateSetting(Item))
                         {
-                            m_Item = nul;
+                            m_Item = Item;
                         }
                         else
                         {
@@ -1060,7 +1060,7 @@ namespace BradeVel.Drivers.KEY_KETH
                         }
 
                         UpdateListView(false);
-                        bFirstLoad_Diable = true;
+                        bFirstLoad_Disable = true;
                     }
                     else
                     {
@@ -1116,7 +1116,7 @@ namespace BradeVel.Drivers.KEY_KETH
                 {
                     #region IPAddress --> HexString.
                     iIPSep = new uint[4];
-                    string strSerch = null;
+                    string strOctet = null;
                     string strWork = strIP;
 
                     for (uint i = 0; i < 4; i++)
@@ -1133,8 +1133,8 @@ namespace BradeVel.Drivers.KEY_KETH
                             {
                                 return false;
                             }
-                            strSerch = strWork.Substring(0, iSplitPos);
-                            iIPSep[i] = uint.Parse(strSerch);
+                            strOctet = strWork.Substring(0, iSplitPos);
+                            iIPSep[i] = uint.Parse(strOctet);
                             strWork = strWork.Substring(iSplitPos + 1);
                         }
 
@@ -1295,7 +1295,7 @@ namespace BradeVel.Drivers.KEY_KETH
             // IPAddress
             uint[] iIPSep;
             iIPSep = new uint[4];
-            string strSerch = null;
+            string strOctet = null;
             string strIP = Item.sIPAddress;
             for (uint i = 0; i < 4; i++)
             {
@@ -1312,8 +1312,8 @@ namespace BradeVel.Drivers.KEY_KETH
                     {
                         return false;
                     }
-                    strSerch = strIP.Substring(0, iSplitPos);
-                    iIPSep[i] = uint.Parse(strSerch);
+                    strOctet = strIP.Substring(0, iSplitPos);
+                    iIPSep[i] = uint.Parse(strOctet);
                     strIP = strIP.Substring(iSplitPos + 1);
                 }
 
@@ -1572,7 +1572,7 @@ namespace BradeVel.Drivers.KEY_KETH
                 else if (iColumnNo == 1)
                 {
                     uint[] ipSep = new uint[4];
-                    string strIPBudiler = null;
+                    string strOctet = null;
                     string strIP = strCurrentValue;
                     for (uint i = 0; i < 4; i++)
                     {
@@ -1588,8 +1588,8 @@ namespace BradeVel.Drivers.KEY_KETH
                             {
                                 return false;
                             }
-                            strIPBudiler = strIP.Substring(0, iSplitPos);
-                            ipSep[i] = uint.Parse(strIPBudiler);
+                            strOctet = strIP.Substring(0, iSplitPos);
+                            ipSep[i] = uint.Parse(strOctet);
                             strIP = strIP.Substring(iSplitPos + 1);
                         }
                         if (ipSep[i] < 0 || 255 < ipSep[i])
@@ -1719,7 +1719,7 @@ namespace BradeVel.Drivers.KEY_KETH
             try
             {
                 uint[] iIP = new uint[4];
-                string strIPBudiler = null;
+                string strOctet = null;
                 string strIP = strIPAddr;
                 bool bInc = false;
                 for (uint i = 0; i < 4; i++)
@@ -1736,8 +1736,8 @@ namespace BradeVel.Drivers.KEY_KETH
                         {
                             break;
                         }
-                        strIPBudiler = strIP.Substring(0, iSplitPos);
-                        iIP[i] = uint.Parse(strIPBudiler);
+                        strOctet = strIP.Substring(0, iSplitPos);
+                        iIP[i] = uint.Parse(strOctet);
                         strIP = strIP.Substring(iSplitPos + 1);
                     }
 
@@ -2189,14 +2189,14 @@ namespace BradeVel.Drivers.KEY_KETH
             for (int i = 0; i < record.Length; i++)
             {
                 #region Cols
-                string strColsMinus = null;
+                string strColUpper = null;
                 for (int j = 0; j < record[i].Cols.Length; j++)
                 {
-                    strColsMinus = record[i].Cols[j];
-                    strColsMinus = strColsMinus.ToUpper();
-                    if ((strColsMinus == "ID")
-                     || (strColsMinus == "IP ADDRESS")
-                     || (strColsMinus == "PORT NO.")
+                    strColUpper = record[i].Cols[j];
+                    strColUpper = strColUpper.ToUpper();
+                    if ((strColUpper == "ID")
+                     || (strColUpper == "IP ADDRESS")
+                     || (strColUpper == "PORT NO.")
                         )
                     {
                         // Header cells found on a new row reset positions from any earlier header
@@ -2209,7 +2209,7 @@ namespace BradeVel.Drivers.KEY_KETH
                             iPreRow = i;
                         }
 
-                        switch (strColsMinus)
+                        switch (strColUpper)
                         {
                             case "ID":
                                 iPos[(int)CSV_INFO.ID] = j;
@@ -2231,7 +2231,7 @@ namespace BradeVel.Drivers.KEY_KETH
                         {
                             // A non-header cell in the header row invalidates all positions,
                             // except for an empty final cell such as one left by a trailing comma.
-                            if (strColsMinus != "" || j != (record[i].Cols.Length - 1))
+                            if (strColUpper != "" || j != (record[i].Cols.Length - 1))
                             {
                                 iPos[0] = -1;
                                 iPos[1] = -1;
