@@ -417,8 +417,7 @@ namespace BradeVel.Drivers.KEY_KETH
 					{
 						return false;
 					}
-					uint uibef = System.Convert.ToUInt32(strIP.Substring(0, 2), 16);
-					strRetIP  = uibef.ToString();
+					strRetIP  = System.Convert.ToUInt32(strIP.Substring(0, 2), 16).ToString();
 					strRetIP += ".";
 					strRetIP += System.Convert.ToUInt32(strIP.Substring(2, 2), 16).ToString();
 					strRetIP += ".";
@@ -447,8 +446,7 @@ namespace BradeVel.Drivers.KEY_KETH
 			{
 				if(bSave)
 				{
-					uint unum = 0;
-					unum = UInt32.Parse (strPortNo);
+					uint unum = UInt32.Parse (strPortNo);
 					// Only the low 16 bits are emitted, which covers the 1024 to 65535 range that
 					// the up-down control allows.
 					strPortNo = ChangetoHexString(unum , 4);
@@ -473,7 +471,7 @@ namespace BradeVel.Drivers.KEY_KETH
 		{
 			string strRet = null;
 
-			string strCode = "0123456789ABCDEF".ToUpper();
+			string strCode = "0123456789ABCDEF";
 			char[] charCode = strCode.ToCharArray();
 
 			// Widths other than 1 to 4 fall through and return null.

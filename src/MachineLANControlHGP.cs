@@ -481,8 +481,6 @@ namespace BradeVel.Drivers.KEY_KETH
 
             dataGridCols = new DataGridTextBoxColumn[]{
                               new DataGridTextBoxColumn(), new DataGridTextBoxColumn(), new DataGridTextBoxColumn()};
-            dataGridCol = null;
-            dataGridRow = null;
 
             dataGridCol = new DataColumn[3]
             {
@@ -557,8 +555,6 @@ namespace BradeVel.Drivers.KEY_KETH
 
             dataGridCols = new DataGridTextBoxColumn[]{
                               new DataGridTextBoxColumn(), new DataGridTextBoxColumn(), new DataGridTextBoxColumn()};
-            dataGridCol = null;
-            dataGridRow = null;
 
             dataGridCol = new DataColumn[3]
             {
@@ -633,7 +629,7 @@ namespace BradeVel.Drivers.KEY_KETH
 
         public override void AddSummary(string strTitle, string strValue)
         {
-            if (strTitle == cbListReg.Text.ToString() && strValue == "OFF")
+            if (strTitle == cbListReg.Text && strValue == "OFF")
             {// リストへの登録
                 return;
             }
@@ -827,8 +823,7 @@ namespace BradeVel.Drivers.KEY_KETH
                     if (!bFirstLoad_Enable)
                     {
                         // ID-IP,Port指定 - ID数
-                        uint uiListNum = 0;
-                        uiListNum = uint.Parse(m_api[String.Format("[node],{0}", "CustomCnt")].ToString());
+                        uint uiListNum = uint.Parse(m_api[String.Format("[node],{0}", "CustomCnt")].ToString());
 
                         // No more than 64 entries are read, even if CustomCnt claims more.
                         if (uiListNum > 64)
@@ -855,8 +850,7 @@ namespace BradeVel.Drivers.KEY_KETH
                                 }
 
                                 // ID
-                                int iStrIndex = 0;
-                                iStrIndex = strGetData.IndexOf(",");
+                                int iStrIndex = strGetData.IndexOf(",");
                                 if (iStrIndex == -1)
                                 {
                                     // If a block holds no further separator, the index jumps to
@@ -882,7 +876,6 @@ namespace BradeVel.Drivers.KEY_KETH
                                 strGetData = strGetData.Substring(iStrIndex + 1);           // ","
 
                                 #region IPアドレス
-                                iStrIndex = 0;
                                 iStrIndex = strGetData.IndexOf(",");
                                 if (iStrIndex == -1)
                                 {
@@ -904,7 +897,6 @@ namespace BradeVel.Drivers.KEY_KETH
                                 #endregion
 
                                 #region Port
-                                iStrIndex = 0;
                                 iStrIndex = strGetData.IndexOf(",");
 
                                 string strGetPort;
@@ -1085,7 +1077,6 @@ namespace BradeVel.Drivers.KEY_KETH
             {
                 if (bSave)
                 {
-                    nID = 0;
                     nID = uint.Parse(strID);
                     // The ID is written as 2 hex digits. For example, 200 becomes "C8". The grid
                     // range check keeps IDs at 0-255, which fits in two digits.
@@ -1127,8 +1118,7 @@ namespace BradeVel.Drivers.KEY_KETH
                         }
                         else
                         {
-                            int iSplitPos;
-                            iSplitPos = strWork.IndexOf(".");
+                            int iSplitPos = strWork.IndexOf(".");
                             if (iSplitPos == -1)
                             {
                                 return false;
@@ -1151,8 +1141,7 @@ namespace BradeVel.Drivers.KEY_KETH
 
                     // Each octet is parsed separately from its two hex characters. Any non-hex
                     // character throws, and the catch turns that into false.
-                    uint uiBase = Convert.ToUInt32(strIP.Substring(0, 2), 16);
-                    strIPBuilder = uiBase.ToString();
+                    strIPBuilder = Convert.ToUInt32(strIP.Substring(0, 2), 16).ToString();
 
                     strIPBuilder += ".";
                     strIPBuilder += Convert.ToUInt32(strIP.Substring(2, 2), 16).ToString();
@@ -1179,7 +1168,6 @@ namespace BradeVel.Drivers.KEY_KETH
             {
                 if (bSave)
                 {
-                    nPort = 0;
                     nPort = uint.Parse(strPortNo);
                     // The port is written as 4 hex digits. For example, 8501 becomes "2135".
                     // Values above 0xFFFF would lose their high bits, but the grid check already
@@ -1293,8 +1281,7 @@ namespace BradeVel.Drivers.KEY_KETH
             }
 
             // IPAddress
-            uint[] iIPSep;
-            iIPSep = new uint[4];
+            uint[] iIPSep = new uint[4];
             string strOctet = null;
             string strIP = Item.sIPAddress;
             for (uint i = 0; i < 4; i++)
@@ -1582,8 +1569,7 @@ namespace BradeVel.Drivers.KEY_KETH
                         }
                         else
                         {
-                            int iSplitPos;
-                            iSplitPos = strIP.IndexOf(".");
+                            int iSplitPos = strIP.IndexOf(".");
                             if (iSplitPos == -1)
                             {
                                 return false;
@@ -1627,7 +1613,7 @@ namespace BradeVel.Drivers.KEY_KETH
                 {// ID-IP,Port設定の時
 
                     dataGridDesSet.ContextMenu = null;
-                    int selectrow = (int)dataGridDesSet.CurrentCell.RowNumber;
+                    int selectrow = dataGridDesSet.CurrentCell.RowNumber;
 
                     DataGrid.HitTestInfo hittest = dataGridDesSet.HitTest(e.X, e.Y);
                     if (e.Button == MouseButtons.Right)
@@ -1730,8 +1716,7 @@ namespace BradeVel.Drivers.KEY_KETH
                     }
                     else
                     {
-                        int iSplitPos;
-                        iSplitPos = strIP.IndexOf(".");
+                        int iSplitPos = strIP.IndexOf(".");
                         if (iSplitPos == -1)
                         {
                             break;
@@ -1886,7 +1871,7 @@ namespace BradeVel.Drivers.KEY_KETH
                     {
                         if (dataGridDesSet.Focus())
                         {
-                            int selectrow = (int)dataGridDesSet.CurrentCell.RowNumber;
+                            int selectrow = dataGridDesSet.CurrentCell.RowNumber;
                             // Enter on the last row appends the next ID and IP, the same way a
                             // click below the data does.
                             if (GetRowCount() == selectrow + 1)
@@ -2260,9 +2245,7 @@ namespace BradeVel.Drivers.KEY_KETH
                     }
                 }
 
-                int iRowTop = 0;
-
-                iRowTop = Convert.ToInt32(hsTable["ID"]);
+                int iRowTop = Convert.ToInt32(hsTable["ID"]);
                 // This rejects a header with no data rows beneath it. Every row after the ID
                 // header row is treated as data.
                 if ((record.Length-iRowTop-1) == 0)
