@@ -2166,9 +2166,9 @@ namespace BradeVel.Drivers.KEY_KETH
 
         private bool GetCsvRowTitleIndex(CsvRecord[] record, ref Hashtable hsTable)
         {
-            iPos[0] = -1;
-            iPos[1] = -1;
-            iPos[2] = -1;
+            iPos[(int)CSV_INFO.ID] = -1;
+            iPos[(int)CSV_INFO.IPADDR] = -1;
+            iPos[(int)CSV_INFO.PORTNO] = -1;
 
             int iPreRow = 0;
             for (int i = 0; i < record.Length; i++)
@@ -2188,9 +2188,9 @@ namespace BradeVel.Drivers.KEY_KETH
                         // row. The last row holding headers wins.
                         if (iPreRow != i)
                         {
-                            iPos[0] = -1;
-                            iPos[1] = -1;
-                            iPos[2] = -1;
+                            iPos[(int)CSV_INFO.ID] = -1;
+                            iPos[(int)CSV_INFO.IPADDR] = -1;
+                            iPos[(int)CSV_INFO.PORTNO] = -1;
                             iPreRow = i;
                         }
 
@@ -2218,9 +2218,9 @@ namespace BradeVel.Drivers.KEY_KETH
                             // except for an empty final cell such as one left by a trailing comma.
                             if (strColUpper != "" || j != (record[i].Cols.Length - 1))
                             {
-                                iPos[0] = -1;
-                                iPos[1] = -1;
-                                iPos[2] = -1;
+                                iPos[(int)CSV_INFO.ID] = -1;
+                                iPos[(int)CSV_INFO.IPADDR] = -1;
+                                iPos[(int)CSV_INFO.PORTNO] = -1;
                                 break;
                             }
                         }
