@@ -66,7 +66,7 @@ sealed class Editor : IDisposable
 	}
 }
 
-/// <summary>Answers the modal windows a job opens, in turn: keeps each one's message and presses the
+/// <summary>Answers the modal windows a test opens, in turn: keeps each one's message and presses the
 /// given button. An answer that is a path is typed into the file dialog, then Open or Save is pressed.</summary>
 sealed class Modal : IDisposable
 {
