@@ -18,7 +18,7 @@ public class DriverPropertyTests
 	[Theory]
 	[InlineData("guiportlan", "", typeof(PortLANControl))]
 	[InlineData("guimachinelan", "", typeof(MachineLANControl))]
-	[InlineData("guimachinelan", "SelectedPlatform=32", typeof(MachineLANControlHGP))]
+	[InlineData("guimachinelan", Editor.Hgp, typeof(MachineLANControlHGP))]
 	[InlineData("guimachinelan", "SelectedPlatform=16", typeof(MachineLANControl))]
 	[InlineData("guimachinelan", "SelectedPlatform=HGP", typeof(MachineLANControl))]
 	[InlineData("guibitdevice", "", typeof(DeviceControl))]
